@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Assets.Plugins.Logger;
+using com.game.start;
+
+namespace Assets.Plugins
+{
+    public class ButterflySkillData : MonoBehaviour
+    {
+        public List<Transform> BomTransforms;
+
+        public float CurrentBomIndex;
+
+        private void Start()
+        {
+            var goType = AppStart.MainAssembly.GetType("com.game.SkillLogic.ButterflySkill");
+            var skill = gameObject.AddComponent(goType);
+        }
+
+    }
+}

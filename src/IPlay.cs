@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+public interface IPlay
+{
+    void Begin();
+    List<EventDelegate> OnEnd { get; }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using core;
+
+namespace com.u3d.bases.controller
+{
+    public class AnimationParameter : MonoBehaviour
+    {
+        
+        public bool IsWarning;
+        public float AnimationXSpeed;
+    }
+
+}
