@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Plugins.Logger;
 using com.game.start;
 
 namespace Assets.Plugins

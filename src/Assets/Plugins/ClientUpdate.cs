@@ -172,7 +172,7 @@ namespace Assets.Plugins
 			if (!init)
 			{
 				UnityEngine.Object.DontDestroyOnLoad(gameObject);
-				AddChild(gameObject, (GameObject)UnityEngine.Object.Instantiate(Resources.Load("zh_CN/prefab/ui/UIRoot")), -30f);
+				AddChild(gameObject, (GameObject)Resources.Load("zh_CN/prefab/ui/UIRoot"), -30f);
 			}
 			ViewTree.go = gameObject.transform.Find("uiroot(Clone)/viewtree").gameObject;
 			Viewport.go = gameObject.transform.Find("uiroot(Clone)/viewtree").gameObject;
@@ -731,7 +731,7 @@ namespace Assets.Plugins
 				yield return 0;
 			}
 			UpdateView.Instance.labelLoading.text = LanguageManager.GetWord("UpdateView.IsInstallingNewClient");
-			SDKManager.instance.InstallApk(_localApkPath);
+			com.game.SDK.SDKManager.instance.InstallApk(_localApkPath);
 			UpdateView.Instance.button.transform.FindChild("label").GetComponent<UILabel>().text = LanguageManager.GetWord("UpdateView.Install");
 			UpdateView.Instance.button.SetActive(true);
 			yield return 0;

@@ -15,5 +15,7 @@ namespace com.game.start
         RunModeKakao = 7,
         RunModeTw_gardavex = 8,
         RunModeHongKang = 9,
+        RunModeTw_istar = 10,
+        RunModeUC = 11,
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using core;
 
 namespace com.u3d.bases.controller
 {
