@@ -111,8 +111,7 @@ namespace com.game.SDK
                 }
             }
 
-            // callIos is never assigned, because InitIosFunction is empty. So the iOS branches
-            // below never run; iOS calls go through the static IosCall.
+            // On iPhone, InitIosFunction sets callIos to the static IosCall.
             if (callIos != null)
             {
                 switch (AppStart.RunMode)
@@ -172,7 +171,10 @@ namespace com.game.SDK
         /// </summary>
         private void InitIosFunction()
         {
-
+            if (Application.platform == RuntimePlatform.IPhonePlayer)
+            {
+                callIos = IosCall;
+            }
         }
 
         public static void IosCall(string funName, string[] param = null)
