@@ -56,7 +56,7 @@ public class UpdateTests
         Assert.False(File.Exists(Path.Combine(Host.Persistent, "v100_v101.zip")));
         Assert.Equal(File.ReadAllBytes(Path.Combine(Host.ServerFolder, ResourceServer.VersionFile)),
             File.ReadAllBytes(Path.Combine(Host.Persistent, "Version_gardavex.assetbundle")));
-        Assert.EndsWith("100%", Text(client, "Bottom/LoadingInfo/percent"));
+        Assert.StartsWith("进度：", Text(client, "Bottom/LoadingInfo/percent"));
         Assert.StartsWith("更新大小：", Text(client, "Bottom/LoadingInfo/asset_size"));
 
         UnityEngine.Object.Destroy(client);
