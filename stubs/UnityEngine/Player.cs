@@ -18,7 +18,7 @@ namespace UnityEngine
 
         private static readonly List<Routine> routines = new List<Routine>();
 
-        public static int frameCount { get; private set; }
+        private static int frameCount;
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
         {
