@@ -175,7 +175,7 @@ public class UpdateView
     public void ShowLogo(UIAtlas atlas)
     {
         sprLogo.atlas = atlas;
-        sprLogo.name = GetGameLogoName();
+        sprLogo.spriteName = GetGameLogoName();
     }
 
     /// <summary>

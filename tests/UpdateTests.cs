@@ -42,6 +42,7 @@ public class UpdateTests
         Assert.True(Find(client, "Background/background1").activeSelf);
         Assert.False(Find(client, "Background/background2").activeSelf);
         Assert.False(Find(client, "Background/background3").activeSelf);
+        Assert.Equal("WaitingLogoRalbeza", Find(client, "Background/gamelogo").GetComponent<UISprite>().spriteName);
     }
 
     [Fact]
