@@ -19,6 +19,7 @@ public class RuleTests
         Assert.Equal("1.0.0", ClientUpdate.GetTargetDownloadVersion("1.0.2", serverAssetVersion));
         Assert.Equal("1.0.4", ClientUpdate.GetTargetDownloadVersion("1.0.4", serverAssetVersion));
         Assert.Equal("0.9.9", ClientUpdate.GetTargetDownloadVersion("0.9.9", serverAssetVersion));
+        Assert.Equal("1.0.9", ClientUpdate.GetTargetDownloadVersion("1.0.10", "1.0.12,1.0.9-1.0.11"));
         Assert.Equal("Android/Version.assetbundle", ClientUpdate.GetVersionName("Version.assetbundle", null));
         Assert.Equal("Android/1_0_5/StreamingAssets/Version.assetbundle", ClientUpdate.GetVersionName("Version.assetbundle", "1_0_5"));
     }

@@ -46,6 +46,18 @@ public class UpdateTests
     }
 
     [Fact]
+    public void StartUp_In4399Mode_InitsAndLogsInOnce()
+    {
+        AppStart.RunMode = SdkRunMode.RunMode4399;
+        Host.StartClient();
+
+        Host.RunFrames(1);
+
+        Assert.Equal(new[] { "InitSDK()", "ActivityBeforeLoginLog()", "Login()", "getNetWorkType()", "getOperator()", "GetSDKName()" },
+            Host.Calls());
+    }
+
+    [Fact]
     public void FreshStart_DownloadsUnpacksAndStartsTheMainCode_SecondStartFindsNothingNew()
     {
         GameObject client = Host.StartClient();
@@ -78,6 +90,28 @@ public class UpdateTests
 
         Assert.True(Host.RunUntil(Host.MainStarted));
         Assert.Contains(Host.Requests(), r => r.EndsWith("v100_v101.zip bytes=" + half + "-"));
+    }
+
+    [Fact]
+    public void AssetVersionWithALongerNumber_IsNewer()
+    {
+        File.WriteAllText(Path.Combine(Host.Persistent, "Version_gardavex.assetbundle"), "apk:1.0.0\r\nasset:1.0.9");
+        ResourceServer.WritePatch(Host.ServerFolder, "1.0.9", "1.0.10", "marker.txt", new byte[] { 42 });
+        File.WriteAllText(Path.Combine(Host.ServerFolder, ResourceServer.VersionFile), "apk:1.0.0\r\nasset:1.0.10");
+        Host.StartClient();
+
+        Assert.True(Host.RunUntil(() => AppStart.UpdateFinished));
+        Assert.True(File.Exists(Path.Combine(Host.Persistent, "marker.txt")));
+    }
+
+    [Fact]
+    public void MissingPatch_ShowsDownloadFail()
+    {
+        File.Delete(Path.Combine(Host.ServerFolder, ResourceServer.AndroidRoot, "1_0_1/v100_v101.zip"));
+        GameObject client = Host.StartClient();
+
+        Assert.True(Host.RunUntil(() => Find(client, "Bottom/LoadingInfo/loadinglabel") != null
+            && Text(client, "Bottom/LoadingInfo/loadinglabel") == "下载失败，请检查网络"));
     }
 
     [Fact]

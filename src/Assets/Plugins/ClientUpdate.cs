@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading;
 using com.game;
 using com.game.manager;
@@ -371,7 +372,7 @@ namespace Assets.Plugins
 				}
 				apkVersionAsset.assetBundle.Unload(true);
 				apkVersionAsset.Dispose();
-				if (string.Compare(streamingAssetVersion, localAssetVersion, StringComparison.Ordinal) > 0)
+				if (CompareVersion(streamingAssetVersion, localAssetVersion) > 0)
 				{
 					if (storeDir.Exists && localAssetVersion != string.Empty)
 					{
@@ -477,7 +478,7 @@ namespace Assets.Plugins
 			view.SetLasetVersion(GetVersion(serverAssetVersion), true);
 			bool apkVersionOk = true;
 			Debug.Log("serverApkVersion:" + serverApkVersion + " streamingApkVersion:" + streamingApkVersion);
-			if (string.Compare(serverApkVersion, streamingApkVersion, StringComparison.Ordinal) > 0)
+			if (CompareVersion(serverApkVersion, streamingApkVersion) > 0)
 			{
 				if (Application.platform == RuntimePlatform.Android)
 				{
@@ -493,7 +494,7 @@ namespace Assets.Plugins
 			{
 				serverAssetVersion = ServerAssetVersionForTest;
 			}
-			int versionCompare = string.Compare(serverAssetVersion, localAssetVersion, StringComparison.Ordinal);
+			int versionCompare = CompareVersion(serverAssetVersion, localAssetVersion);
 			if (apkVersionOk && (versionCompare > 0 || (Application.platform == RuntimePlatform.WindowsPlayer && versionCompare == 0)))
 			{
 				string serverVersion = GetVersion(serverAssetVersion);
@@ -572,8 +573,8 @@ namespace Assets.Plugins
 				string[] array2 = text.Split('-');
 				if (array2.Length == 2)
 				{
-					int num = string.Compare(localVersion, array2[0], StringComparison.Ordinal);
-					int num2 = string.Compare(localVersion, array2[1], StringComparison.Ordinal);
+					int num = CompareVersion(localVersion, array2[0]);
+					int num2 = CompareVersion(localVersion, array2[1]);
 					if (num >= 0 && num2 <= 0)
 					{
 						localVersion = array2[0];
@@ -581,6 +582,30 @@ namespace Assets.Plugins
 				}
 			}
 			return localVersion;
+		}
+
+		/// <summary>
+		/// 比较版本号：数字段按数值比较（1.0.10 比 1.0.9 新），其余按字符比较
+		/// </summary>
+		public static int CompareVersion(string a, string b)
+		{
+			if (a == null || b == null)
+			{
+				return string.Compare(a, b, StringComparison.Ordinal);
+			}
+			string[] x = Regex.Split(a, "(\\d+)");
+			string[] y = Regex.Split(b, "(\\d+)");
+			for (int i = 0; i < x.Length && i < y.Length; i++)
+			{
+				string p = (i % 2 == 1) ? x[i].TrimStart('0') : x[i];
+				string q = (i % 2 == 1) ? y[i].TrimStart('0') : y[i];
+				int num = (i % 2 == 1 && p.Length != q.Length) ? (p.Length - q.Length) : string.Compare(p, q, StringComparison.Ordinal);
+				if (num != 0)
+				{
+					return num;
+				}
+			}
+			return (x.Length != y.Length) ? (x.Length - y.Length) : string.Compare(a, b, StringComparison.Ordinal);
 		}
 
 		public static string GetVersionName(string fileName, string version)
@@ -792,7 +817,16 @@ namespace Assets.Plugins
 		{
 			Uri uri = new Uri(updatePatchUrl);
 			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(uri);
-			HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+			HttpWebResponse httpWebResponse;
+			try
+			{
+				httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+			}
+			catch (WebException ex)
+			{
+				Debug.LogError("获取下载大小失败:" + updatePatchUrl + " " + ex.Message);
+				return 0;
+			}
 			long contentLength = httpWebResponse.ContentLength;
 			httpWebResponse.Close();
 			httpWebRequest.Abort();
@@ -803,7 +837,16 @@ namespace Assets.Plugins
 		{
 			Uri uri = new Uri(_openURL);
 			HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(uri);
-			HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+			HttpWebResponse httpWebResponse;
+			try
+			{
+				httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
+			}
+			catch (WebException ex)
+			{
+				Debug.LogError("获取下载大小失败:" + _openURL + " " + ex.Message);
+				return 0;
+			}
 			long contentLength = httpWebResponse.ContentLength;
 			httpWebResponse.Close();
 			httpWebRequest.Abort();

@@ -97,13 +97,11 @@ namespace com.game.start
             {
                 case SdkRunMode.RunMode4399:
                     SDKManager.instance.SDKInit();
-                    SDKInitEnd();
                     break;
                 case SdkRunMode.RunModeUC:
                     break;
                 case SdkRunMode.RunMode91:
                     SDKManager.instance.SDKInit();
-                    SDKInitEnd();
                     break;
                 case SdkRunMode.RunModeKr:
 
@@ -173,13 +171,15 @@ namespace com.game.start
                     Type gameJoy = assembly.GetType("GameJoySDK");
                     Component gameJoyCom = gameObject.AddComponent(gameJoy);
                     Debug.Log("gameObject.AddComponent(type) gameJoyCom == null " + (gameJoyCom == null));
-
-                    bundle.Unload(true);
-                    www.Dispose();
                 }
                 catch (Exception e)
                 {
-                    Debug.Log("Exception" + e.StackTrace);
+                    Debug.LogError("Exception" + e);
+                }
+                finally
+                {
+                    bundle.Unload(true);
+                    www.Dispose();
                 }
             }
             else
