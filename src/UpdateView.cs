@@ -354,7 +354,7 @@ public class UpdateView
     /// <param name="totalDownloadSize"></param>
     public void SetInitDownLoad(int downloadedSize, int totalDownloadSize)
     {
-        float precent = Mathf.Round( (float)downloadedSize / (float)totalDownloadSize * 100f);
+        float precent = (totalDownloadSize > 0) ? Mathf.Round( (float)downloadedSize / (float)totalDownloadSize * 100f) : 0f;
 
         percentLabel.text = LanguageManager.GetWord("UpdateView.Precent") + precent.ToString() + "%";
         this.slider.value = (precent / 100f);

@@ -112,6 +112,7 @@ public class UpdateTests
 
         Assert.True(Host.RunUntil(() => Find(client, "Bottom/LoadingInfo/loadinglabel") != null
             && Text(client, "Bottom/LoadingInfo/loadinglabel") == "下载失败，请检查网络"));
+        Assert.EndsWith("0%", Text(client, "Bottom/LoadingInfo/percent"));
     }
 
     [Fact]
