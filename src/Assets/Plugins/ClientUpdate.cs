@@ -288,18 +288,18 @@ namespace Assets.Plugins
 		{
 			if (AppStart.RunMode == SdkRunMode.RunModeHongKang)
 			{
-				string[] array = versionName.Split('.');
-				return array[0] + "_hongkong." + array[1];
+				string[] parts = versionName.Split('.');
+				return parts[0] + "_hongkong." + parts[1];
 			}
 			if (AppStart.RunMode == SdkRunMode.RunModeTw)
 			{
-				string[] array = versionName.Split('.');
-				return array[0] + "_870." + array[1];
+				string[] parts = versionName.Split('.');
+				return parts[0] + "_870." + parts[1];
 			}
 			if (AppStart.RunMode == SdkRunMode.RunModeTw_gardavex)
 			{
-				string[] array = versionName.Split('.');
-				return array[0] + "_gardavex." + array[1];
+				string[] parts = versionName.Split('.');
+				return parts[0] + "_gardavex." + parts[1];
 			}
 			return versionName;
 		}
@@ -377,14 +377,14 @@ namespace Assets.Plugins
 					if (storeDir.Exists && localAssetVersion != string.Empty)
 					{
 						DirectoryInfo[] directories = storeDir.GetDirectories();
-						foreach (DirectoryInfo info in directories)
+						foreach (DirectoryInfo directory in directories)
 						{
-							info.Delete(true);
+							directory.Delete(true);
 						}
 						FileInfo[] files = storeDir.GetFiles();
-						foreach (FileInfo info2 in files)
+						foreach (FileInfo file in files)
 						{
-							info2.Delete();
+							file.Delete();
 						}
 					}
 					localAssetVersion = streamingAssetVersion;
@@ -566,18 +566,18 @@ namespace Assets.Plugins
 
 		public static string GetTargetDownloadVersion(string localVersion, string serverAssetVersion)
 		{
-			string[] array = serverAssetVersion.Split(',');
-			for (int i = 1; i < array.Length; i++)
+			string[] ranges = serverAssetVersion.Split(',');
+			for (int i = 1; i < ranges.Length; i++)
 			{
-				string text = array[i];
-				string[] array2 = text.Split('-');
-				if (array2.Length == 2)
+				string range = ranges[i];
+				string[] bounds = range.Split('-');
+				if (bounds.Length == 2)
 				{
-					int num = CompareVersion(localVersion, array2[0]);
-					int num2 = CompareVersion(localVersion, array2[1]);
-					if (num >= 0 && num2 <= 0)
+					int lowCompare = CompareVersion(localVersion, bounds[0]);
+					int highCompare = CompareVersion(localVersion, bounds[1]);
+					if (lowCompare >= 0 && highCompare <= 0)
 					{
-						localVersion = array2[0];
+						localVersion = bounds[0];
 					}
 				}
 			}
@@ -615,61 +615,61 @@ namespace Assets.Plugins
 
 		public static string GetLocalAssetBundlePath(string assetsName)
 		{
-			string text;
+			string path;
 			if (File.Exists(Application.persistentDataPath + "/" + assetsName))
 			{
-				text = persistentDataPath + assetsName;
+				path = persistentDataPath + assetsName;
 			}
 			else
 			{
-				text = dataPathURL + assetsName;
+				path = dataPathURL + assetsName;
 			}
-			Debug.Log("assetsName path is: " + text);
-			return text;
+			Debug.Log("assetsName path is: " + path);
+			return path;
 		}
 
 		private static string[] GetVersionString(string str)
 		{
 			char[] separator = new char[2] { '\r', '\n' };
-			string[] array = str.Split(separator, StringSplitOptions.RemoveEmptyEntries);
-			string[] array2 = new string[4];
-			if (array.Length == 2)
+			string[] lines = str.Split(separator, StringSplitOptions.RemoveEmptyEntries);
+			string[] versions = new string[4];
+			if (lines.Length == 2)
 			{
-				array2[0] = array[0].Split(':')[1];
-				array2[1] = array[1].Split(':')[1];
+				versions[0] = lines[0].Split(':')[1];
+				versions[1] = lines[1].Split(':')[1];
 			}
-			if (array.Length == 3)
+			if (lines.Length == 3)
 			{
-				array2[0] = array[0].Split(':')[1];
-				array2[1] = array[1].Split(':')[1];
-				array2[2] = array[2].Substring(array[2].IndexOf(":", StringComparison.Ordinal) + 1);
+				versions[0] = lines[0].Split(':')[1];
+				versions[1] = lines[1].Split(':')[1];
+				versions[2] = lines[2].Substring(lines[2].IndexOf(":", StringComparison.Ordinal) + 1);
 			}
-			if (array.Length == 4)
+			if (lines.Length == 4)
 			{
-				array2[0] = array[0].Split(':')[1];
-				array2[1] = array[1].Split(':')[1];
-				array2[2] = array[2].Substring(array[2].IndexOf(":", StringComparison.Ordinal) + 1);
-				array2[3] = array[3].Split(':')[1];
+				versions[0] = lines[0].Split(':')[1];
+				versions[1] = lines[1].Split(':')[1];
+				versions[2] = lines[2].Substring(lines[2].IndexOf(":", StringComparison.Ordinal) + 1);
+				versions[3] = lines[3].Split(':')[1];
 			}
-			return array2;
+			return versions;
 		}
 
 		private static bool CreateFile(string path, string fileName, byte[] bytes)
 		{
 			Stream stream = null;
-			string text = path + "/" + fileName;
-			string text2 = text.Substring(0, text.LastIndexOf("/", StringComparison.Ordinal));
+			string filePath = path + "/" + fileName;
+			string dirPath = filePath.Substring(0, filePath.LastIndexOf("/", StringComparison.Ordinal));
 			bool result = false;
 			try
 			{
-				DirectoryInfo directoryInfo = new DirectoryInfo(text2);
+				DirectoryInfo directoryInfo = new DirectoryInfo(dirPath);
 				if (!directoryInfo.Exists)
 				{
-					Debug.Log("创建文件夹:" + text2);
+					Debug.Log("创建文件夹:" + dirPath);
 					directoryInfo.Create();
 				}
-				Debug.Log("创建文件:" + text);
-				FileInfo fileInfo = new FileInfo(text);
+				Debug.Log("创建文件:" + filePath);
+				FileInfo fileInfo = new FileInfo(filePath);
 				stream = new FileStream(fileInfo.FullName, FileMode.Create, FileAccess.Write);
 				stream.Write(bytes, 0, bytes.Length);
 				stream.Flush();
