@@ -168,7 +168,7 @@ namespace Assets.Plugins
 
 		public static IEnumerator ClientStart(GameObject gameObject, UpdateFinish call, bool init = false)
 		{
-			Screen.sleepTimeout = -1;
+			Screen.sleepTimeout = SleepTimeout.NeverSleep;
 			persistentPath = Application.persistentDataPath;
 			if (!init)
 			{

@@ -208,7 +208,7 @@ namespace com.game.start
       /// <param name="msg"></param>
         public void NotNewVersion(string msg)//没有新版本
         {
-            SDKManager.instance.updateResult.result = 1;
+            SDKManager.instance.updateResult.result = (byte)SDKManager.resultState.success;
         }
         /// <summary>
         /// Android  没有sd卡的情况
@@ -216,33 +216,33 @@ namespace com.game.start
         /// <param name="msg"></param>
         public void NotSDCard(string msg)//没有sd卡
         {
-            SDKManager.instance.updateResult.result = 3;
+            SDKManager.instance.updateResult.result = (byte)SDKManager.resultState.error;
             SDKManager.instance.updateResult.msg = "没有SD卡";
         }
         public void CancelForceUpdate(string msg)//用户取消强制更新
         {
-            SDKManager.instance.updateResult.result = 3;
+            SDKManager.instance.updateResult.result = (byte)SDKManager.resultState.error;
             SDKManager.instance.updateResult.msg = "用户取消强制更新,退出游戏";
             Application.Quit();
         }
         public void CancelNormalUpdate(string msg)//用户取消普通更新
         {
-            SDKManager.instance.updateResult.result = 2;
+            SDKManager.instance.updateResult.result = (byte)SDKManager.resultState.warn;
             SDKManager.instance.updateResult.msg = "用户取消普通更新";
         }
         public void CheckVersionFailure(string msg)//检查新版本失败
         {
-            SDKManager.instance.updateResult.result = 2;
+            SDKManager.instance.updateResult.result = (byte)SDKManager.resultState.warn;
             SDKManager.instance.updateResult.msg = "新版本检测失败";
         }
         public void NetWorkError(string msg)//网络连接错误
         {
-            SDKManager.instance.updateResult.result = 3;
+            SDKManager.instance.updateResult.result = (byte)SDKManager.resultState.error;
             SDKManager.instance.updateResult.msg = "网络链接错误";
         }
         public void SsjjsyException(string msg)//程序异常
         {
-            SDKManager.instance.updateResult.result = 3;
+            SDKManager.instance.updateResult.result = (byte)SDKManager.resultState.error;
             SDKManager.instance.updateResult.msg = "更新发生异常";
         }
         //android方法结束
@@ -254,7 +254,7 @@ namespace com.game.start
             string[] temp = msg.Split(new char[] { ',' });
             //msg=uid,sign,pid,nickname,loginname,faceurl
             SDKManager.instance.UpdateLoginInfo(temp[3], temp[5], temp[0], temp[1], temp[2], temp[4]);
-            SDKManager.instance.loginResult.result = 1;
+            SDKManager.instance.loginResult.result = (byte)SDKManager.resultState.success;
 
             if (SDKManager.instance.isReLogin)
             {
@@ -264,7 +264,7 @@ namespace com.game.start
         }
         public void LoginError(string errmsg)//登陆失败
         {      
-            SDKManager.instance.loginResult.result = 3;
+            SDKManager.instance.loginResult.result = (byte)SDKManager.resultState.error;
             SDKManager.instance.loginResult.msg = "登陆错误：" + errmsg;
 
             if (SDKManager.instance.isReLogin)
@@ -286,7 +286,7 @@ namespace com.game.start
 
         public void LoginException(string msg)//登陆异常
         {
-            SDKManager.instance.loginResult.result = 3;
+            SDKManager.instance.loginResult.result = (byte)SDKManager.resultState.error;
             SDKManager.instance.loginResult.msg = "登陆发生异常：" + msg;
 
             if (SDKManager.instance.isReLogin)
@@ -312,7 +312,7 @@ namespace com.game.start
             if (msg == "normal")
             {
                 SDKInitEnd();
-                SDKManager.instance.updateResult.result = 1;
+                SDKManager.instance.updateResult.result = (byte)SDKManager.resultState.success;
             }
             else if (msg == "force_close")
             {
@@ -323,7 +323,7 @@ namespace com.game.start
         {
             string[] temp = msg.Split(new char[] { ',' });
             SDKManager.instance.UpdateLoginInfo(temp[0], temp[1], temp[2], "0", string.Empty, string.Empty);
-            SDKManager.instance.loginResult.result = 1;
+            SDKManager.instance.loginResult.result = (byte)SDKManager.resultState.success;
 
             if (SDKManager.instance.isReLogin)
             {
@@ -333,7 +333,7 @@ namespace com.game.start
         }
         private void Login91Fail(string msg)
         {
-            SDKManager.instance.loginResult.result = 3;
+            SDKManager.instance.loginResult.result = (byte)SDKManager.resultState.error;
             SDKManager.instance.loginResult.msg = "登陆发生错误：" + msg;
 
             if (SDKManager.instance.isReLogin)
@@ -350,7 +350,7 @@ namespace com.game.start
         {
             string[] temp = msg.Split(new char[] { ',' });
             SDKManager.instance.UpdateLoginInfo(temp[0], temp[1], temp[1], "0", string.Empty, string.Empty);
-            SDKManager.instance.loginResult.result = 1;
+            SDKManager.instance.loginResult.result = (byte)SDKManager.resultState.success;
 
             if (SDKManager.instance.isReLogin)
             {
@@ -360,7 +360,7 @@ namespace com.game.start
         }
         private void Login91GuestFail(string msg)
         {
-            SDKManager.instance.loginResult.result = 3;
+            SDKManager.instance.loginResult.result = (byte)SDKManager.resultState.error;
             SDKManager.instance.loginResult.msg = "登陆发生错误：" + msg;
 
             if (SDKManager.instance.isReLogin)
@@ -429,7 +429,7 @@ namespace com.game.start
         {
             string[] temp = msg.Split(new char[] { ',' });
             SDKManager.instance.UpdateQQLoginInfo(temp[0], temp[1], temp[2], temp[3], temp[4], temp[5], temp[6], temp[7], temp[8]);
-            SDKManager.instance.loginResult.result = 1;
+            SDKManager.instance.loginResult.result = (byte)SDKManager.resultState.success;
 
             if (SDKManager.instance.isReLogin)
             {
