@@ -148,8 +148,8 @@ public class UpdateView
         // 屏幕下方左右宝箱
         _leftChestButton = obj.transform.FindChild("center/offset/Buttons/LeftChestBtn").GetComponent<Button>();
         _rightChestButton = obj.transform.FindChild("center/offset/Buttons/RightChestBtn").GetComponent<Button>();
-        _leftChestButton.onPress = OnLeftChestButtonClick;
-        _rightChestButton.onPress = OnRightChestButtonClick;
+        _leftChestButton.onPress = OnLeftChestButtonPress;
+        _rightChestButton.onPress = OnRightChestButtonPress;
 
         _loadAnimationModel = obj.transform.Find("center/offset/Model").gameObject;
         _loadAnimationModel.SetActive(false);
@@ -192,7 +192,7 @@ public class UpdateView
     private Button _rightChestButton;
     private UnityEngine.GameObject _bottomGameObject;
 
-    private void OnLeftChestButtonClick(UnityEngine.GameObject go, bool pressed)
+    private void OnLeftChestButtonPress(UnityEngine.GameObject go, bool pressed)
     {
         if (_loadAnimationModel == null)
         {
@@ -226,7 +226,7 @@ public class UpdateView
         }
     }
 
-    private void OnRightChestButtonClick(UnityEngine.GameObject go, bool pressed)
+    private void OnRightChestButtonPress(UnityEngine.GameObject go, bool pressed)
     {
         if (_loadAnimationModel == null)
         {
@@ -354,7 +354,7 @@ public class UpdateView
     /// <param name="totalDownloadSize"></param>
     public void SetInitDownLoad(int downloadedSize, int totalDownloadSize)
     {
-        float precent = (totalDownloadSize > 0) ? Mathf.Round( (float)downloadedSize / (float)totalDownloadSize * 100f) : 0f;
+        float precent = (totalDownloadSize > 0) ? Mathf.Round( (float)downloadedSize / totalDownloadSize * 100f) : 0f;
 
         percentLabel.text = LanguageManager.GetWord("UpdateView.Precent") + precent.ToString() + "%";
         this.slider.value = (precent / 100f);
@@ -370,7 +370,7 @@ public class UpdateView
     {
         if (threadDownload.totalSize > 0)
         {
-            float precent = Mathf.Round((float)threadDownload.downloadSize / (float)threadDownload.totalSize * 100f);
+            float precent = Mathf.Round((float)threadDownload.downloadSize / threadDownload.totalSize * 100f);
 
             percentLabel.text = LanguageManager.GetWord("UpdateView.Precent") + precent.ToString() + "%";
             this.slider.value = (precent / 100f);

@@ -12,8 +12,8 @@ namespace Assets.Plugins
 
         private void Start()
         {
-            var goType = AppStart.MainAssembly.GetType("com.game.SkillLogic.ButterflySkill");
-            var skill = gameObject.AddComponent(goType);
+            var skillType = AppStart.MainAssembly.GetType("com.game.SkillLogic.ButterflySkill");
+            gameObject.AddComponent(skillType);
         }
 
     }
