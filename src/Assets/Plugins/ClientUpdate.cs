@@ -376,13 +376,11 @@ namespace Assets.Plugins
 				{
 					if (storeDir.Exists && localAssetVersion != string.Empty)
 					{
-						DirectoryInfo[] directories = storeDir.GetDirectories();
-						foreach (DirectoryInfo directory in directories)
+						foreach (DirectoryInfo directory in storeDir.GetDirectories())
 						{
 							directory.Delete(true);
 						}
-						FileInfo[] files = storeDir.GetFiles();
-						foreach (FileInfo file in files)
+						foreach (FileInfo file in storeDir.GetFiles())
 						{
 							file.Delete();
 						}
@@ -883,8 +881,7 @@ namespace Assets.Plugins
 		{
 			if (File.Exists(localPatchUrl))
 			{
-				FileStream data = File.OpenRead(localPatchUrl);
-				Util.DecompressToDirectory(data, persistentPath);
+				File.OpenRead(localPatchUrl).DecompressToDirectory(persistentPath);
 			}
 			if (File.Exists(localPatchUrl))
 			{

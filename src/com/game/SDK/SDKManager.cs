@@ -615,7 +615,7 @@ namespace com.game.SDK
             if (callAndroid != null)
             {
 		
-                switch (com.game.start.AppStart.RunMode)
+                switch (AppStart.RunMode)
                 {
                     case SdkRunMode.RunMode4399:
                         callAndroid("RoleLevelLog", roleLevel);

@@ -91,7 +91,7 @@ namespace com.game.start
 
             Application.targetFrameRate = 30;
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
-            StartCoroutine(ClientUpdate.ClientStart(base.gameObject, APP_Start, false));
+            StartCoroutine(ClientUpdate.ClientStart(gameObject, APP_Start, false));
 
             switch (RunMode)
             {
@@ -124,7 +124,7 @@ namespace com.game.start
         public void TestAssetUpdate(string version)
         {
             ClientUpdate.ServerAssetVersionForTest = version;
-            StartCoroutine(ClientUpdate.TestAssetUpdate(base.gameObject, EndTestAssetUpdate));
+            StartCoroutine(ClientUpdate.TestAssetUpdate(gameObject, EndTestAssetUpdate));
         }
 
         private void EndTestAssetUpdate()
