@@ -588,8 +588,8 @@ namespace com.game.SDK
                         break;
                     case SdkRunMode.RunMode91:
                         string[] str1 =new[]{roleName, serverId};
-                        // Passed as one string[] inside the params array, so the Java side gets a
-                        // single array argument, not two separate strings.
+                        // A string[] converts to object[], so it is the params array itself and the
+                        // Java side gets the two strings as two arguments.
                         callAndroid("CreateRoleLog_91", str1);
                         break;
                     case SdkRunMode.RunModeKr:
@@ -597,7 +597,7 @@ namespace com.game.SDK
                     case SdkRunMode.RunModeTw:
                     case SdkRunMode.RunModeTw_istar:
                     case SdkRunMode.RunModeHongKang:
-                        // Unlike the 91 branch, these are passed as two separate arguments.
+                        // Two arguments, the same as the 91 branch.
                         callAndroid("CreateRoleLog_tw", roleName, serverId);
                         break;
                 }
@@ -623,7 +623,7 @@ namespace com.game.SDK
                     case SdkRunMode.RunMode91:
 
                         string[] str1 = new[] { roleLevel, serverId };
-                        // Passed as one string array, like CreateRoleLog_91.
+                        // The array is the params array itself, like CreateRoleLog_91.
                         callAndroid("RoleLevelLog_91", str1);
                         break;
                     case SdkRunMode.RunModeKr:
